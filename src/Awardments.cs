@@ -75,6 +75,11 @@ namespace SyviVan
             page = 1;
 
             black = content.Load<Texture2D>("Debug\\Black");
+            awardmentMenuBackground = content.Load<Texture2D>("UI\\AwardmentMenuBackground");
+            awardmentIcon = content.Load<Texture2D>("UI\\AwardmentIcon");
+            awardmentBackground = content.Load<Texture2D>("UI\\AwardmentBackground");
+            awardmentListText = content.Load<SpriteFont>("Fonts\\ArcadeFontTexture");
+            awardmentDisplayText = content.Load<SpriteFont>("Fonts\\ArcadeFontTexture");
 
             // The order of these Add calls fixes the menu order, the number shown in the list and
             // the line each awardment uses in the save file. Reordering them makes existing saves

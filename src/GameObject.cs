@@ -15,6 +15,7 @@ namespace SyviVan{
     /// </summary>
     public class GameObject{
         private const int SCREEN_WIDTH = 1280;
+        public const int BACKGROUND_BLOCK_WIDTH = 64;
         public static float Gravity = 800.0f;
         // This will be used to define the current game state
         public enum GameState{

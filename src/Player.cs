@@ -592,7 +592,7 @@ namespace SyviVan
             {
                 soundBank.PlayCue("ChangeMode");
 
-                // Cycling relies on the enum order, with Hammer last. The Hammer check must come
+                // Cycling relies on the enum order, with Fish last. The Hammer check must come
                 // before the Fish check: an unbought hammer falls back to Fish, which is then
                 // checked in turn, so with neither bought the cycle always returns to Pick.
                 CurrentWeapon = CurrentWeapon + 1;
@@ -609,7 +609,7 @@ namespace SyviVan
 
                 // Wraps past the last weapon. Together with the two checks above, CurrentWeapon
                 // always holds a defined weapon after a B press.
-                if (CurrentWeapon > Weapon.Hammer)
+                if (CurrentWeapon > Weapon.Fish)
                 {
                     CurrentWeapon = Weapon.Pick;
                 }

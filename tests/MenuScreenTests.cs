@@ -172,6 +172,19 @@ namespace SyviVan.Tests
         }
 
         [Fact]
+        public void ExitConfirmation_ASavesTheAwardmentsBeforeExiting()
+        {
+            Game1 game = fixture.Game;
+            Drive.Choose(game, Menu.MainMenuOption.Exit);
+            game.CurrentAwardments.NeedToSave = true;
+
+            Drive.Press(game, Keys.Space);
+
+            Assert.False(game.CurrentAwardments.NeedToSave);
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(fixture.DataFolder, "SyviVan", "Awardments.sav")));
+        }
+
+        [Fact]
         public void ExitConfirmation_BReturnsToTheMenu()
         {
             Game1 game = fixture.Game;

@@ -21,9 +21,9 @@ namespace SyviVan
         private Texture2D fishIcon;
         private Texture2D hammerIcon;
         private int selectedItem;
+        private int[] storeItemPrices;
 
         public bool[] StoreItemsSold;
-        public int[] StoreItemPrices;
 
         public Store(ContentManager content)
         {
@@ -33,9 +33,9 @@ namespace SyviVan
             hammerIcon = content.Load<Texture2D>("Characters\\HammerRight_p0000");
 
             StoreItemsSold = new bool[HAMMER + 1];
-            StoreItemPrices = new int[HAMMER + 1];
-            StoreItemPrices[FISH] = 500;
-            StoreItemPrices[HAMMER] = 1000;
+            storeItemPrices = new int[HAMMER + 1];
+            storeItemPrices[FISH] = 500;
+            storeItemPrices[HAMMER] = 1000;
             selectedItem = FISH;
         }
 
@@ -53,10 +53,10 @@ namespace SyviVan
 
             if (aButtonPressed)
             {
-                if (!StoreItemsSold[selectedItem] && Program.Gems >= StoreItemPrices[selectedItem])
+                if (!StoreItemsSold[selectedItem] && Program.Gems >= storeItemPrices[selectedItem])
                 {
                     soundBank.PlayCue("Select");
-                    Program.Gems -= StoreItemPrices[selectedItem];
+                    Program.Gems -= storeItemPrices[selectedItem];
                     StoreItemsSold[selectedItem] = true;
                 }
                 else
@@ -87,7 +87,7 @@ namespace SyviVan
         private void DrawItem(SpriteBatch spriteBatch, int item, string itemName, Texture2D icon, int yPosition)
         {
             Color drawColor = (selectedItem == item) ? Color.Orange : Color.Gray;
-            string price = StoreItemsSold[item] ? "Sold" : StoreItemPrices[item].ToString() + " gems";
+            string price = StoreItemsSold[item] ? "Sold" : storeItemPrices[item].ToString() + " gems";
 
             spriteBatch.Draw(icon, new Rectangle(380, yPosition, 120, 120), Color.White);
             Utilities.DrawFontWithShadow(storeFont, itemName, new Vector2(540, yPosition + 30), drawColor, spriteBatch, Color.Black);

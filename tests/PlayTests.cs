@@ -204,7 +204,7 @@ namespace SyviVan.Tests
         }
 
         [Fact]
-        public void Death_WithRumbleOffDoesNotVibrateAndTheTenthDeathEarnsKeepTrying()
+        public void Death_WithRumbleOffDoesNotVibrateAndDeathCountsEarnTheirAwardments()
         {
             Game1 game = fixture.Game;
             Drive.PlayFloorLevel(fixture, "TEN");
@@ -214,10 +214,15 @@ namespace SyviVan.Tests
             keepTrying.Complete = false;
             game.CurrentAwardments.KeepTrying = false;
 
+            Awardment glutton = game.CurrentAwardments.First(a => a.CurrentAwardmentType == AwardmentType.GluttonForPunishment);
+            glutton.Complete = false;
+            Program.EnemyDeaths = 99 - Program.LavaDeaths - Program.SpikeDeaths;
+
             player.DeathCount = 8;
             player.Health = 0;
             Drive.Frame(game);
             Assert.False(game.CurrentAwardments.KeepTrying);
+            Assert.True(glutton.Complete);
             Assert.Equal(0, Program.RumbleObject.RumbleTimer);
 
             player.Reset();

@@ -86,6 +86,7 @@ namespace SyviVan
 
         // Life
         public int Health;
+        public int InitialHealth;
         public float HitTimer;
 
         // Cost
@@ -632,6 +633,8 @@ namespace SyviVan
                 Height = Textures[0].Height;
             }
 
+            InitialHealth = Health;
+
             // Cost always ends equal to Pixels, so every Cost set in the switch above is
             // overwritten. A Gold block, for example, ends with Cost 300, not 200.
             Cost = Pixels;
@@ -709,9 +712,8 @@ namespace SyviVan
             Active = true;
             activeCrumble = false;
             crumbleTimer = CRUMBLE_TIME;
-            // Reset restores INITIAL_HEALTH (20), not the per-type health set in the constructor.
-            // After a reset, a Stone block therefore has 20 health instead of 100.
-            Health = INITIAL_HEALTH;
+            // Reset restores the per-type health set in the constructor, 100 for a Stone block.
+            Health = InitialHealth;
             SpringTimer = 0.0f;
         }
 

@@ -645,13 +645,13 @@ namespace SyviVan
             else
             {
                 Speed.Y = 0;
-                onGround = true;
                 if (!onGround)
                 {
                     soundBank.PlayCue("Land");
 
                     idleTime = idleTimer;
                 }
+                onGround = true;
 
                 // Snap onto the block that was hit, so the enemy's bottom sits one pixel above the
                 // block top. For example, a block top of 640 and Height 64 give Y 575. The

@@ -29,7 +29,7 @@ namespace SyviVan{
 
         public void Draw(SpriteBatch spriteBatch){
             // White at a quarter alpha lets the tiles under the area stay visible.
-            spriteBatch.Draw(debugTexture, CollissionRectangle, new Color(1, 1, 1) * 0.25f);
+            spriteBatch.Draw(debugTexture, CollissionRectangle, Color.White * 0.25f);
         }
 
     }

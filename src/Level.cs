@@ -7,6 +7,7 @@ using System.Text;
 using System.IO;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace SyviVan
 {
@@ -889,7 +890,7 @@ namespace SyviVan
             if (BackgroundTextures.Count > 1)
             {
                 currentBackgroundFrameTimer -= Program.ElapsedTime;
-                if (currentBackgroundFrameTimer > 0)
+                if (currentBackgroundFrameTimer < 0)
                 {
                     currentBackgroundFrame++;
                     currentBackgroundFrameTimer = timePerBackgroundFrame;
@@ -1307,9 +1308,9 @@ namespace SyviVan
                                     newEnemy.CurrentStatus = Status.Active;
                                     // Enemy positions and directions are floats in the file, so
                                     // they are parsed as decimals. Items and tiles are parsed as
-                                    // integers.
-                                    newEnemy.Position = new Vector2((float)Convert.ToDecimal(splitLine[1]), (float)Convert.ToDecimal(splitLine[2]));
-                                    newEnemy.Direction = new Vector2((float)Convert.ToDecimal(splitLine[3]), (float)Convert.ToDecimal(splitLine[4]));
+                                    // integers. The file always uses a decimal point, whatever the culture.
+                                    newEnemy.Position = new Vector2((float)Convert.ToDecimal(splitLine[1], CultureInfo.InvariantCulture), (float)Convert.ToDecimal(splitLine[2], CultureInfo.InvariantCulture));
+                                    newEnemy.Direction = new Vector2((float)Convert.ToDecimal(splitLine[3], CultureInfo.InvariantCulture), (float)Convert.ToDecimal(splitLine[4], CultureInfo.InvariantCulture));
                                     newEnemy.Spawned = false;
                                     CurrentCharacters.Add(newEnemy);
                                     break;
@@ -1455,7 +1456,7 @@ namespace SyviVan
                 // placed enemies.
                 if (obj.CurrentStatus == Status.Active && !obj.Spawned)
                 {
-                    result.Append(string.Format("{0}, {1}, {2}, {3}, {4}", Convert.ToInt32(obj.CurrentCharacterType), obj.Position.X, obj.Position.Y, obj.Direction.X, obj.Direction.Y) + Environment.NewLine);
+                    result.Append(string.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}, {4}", Convert.ToInt32(obj.CurrentCharacterType), obj.Position.X, obj.Position.Y, obj.Direction.X, obj.Direction.Y) + Environment.NewLine);
                 }
             }
             result.Append("*END*" + Environment.NewLine);

@@ -99,8 +99,8 @@ namespace SyviVan
 
                 case 1:   //Play
                     MediaPlayer.IsRepeating = false;
-                    // previousSongNumber holds the last level track chosen, 0 meaning none yet;
-                    // each call moves one step through the sequence.
+                    // previousSongNumber holds the last level track chosen, 0 meaning none yet or
+                    // the third; each call moves one step through the sequence.
                     if (previousSongNumber == 0)
                     {
                         currentPlayingSong = levelMusic1;
@@ -115,12 +115,11 @@ namespace SyviVan
                     }
                     else
                     {
-                        // This branch leaves previousSongNumber at 3, which lands in this same
-                        // else branch on the next level start, so repeated starts from here keep
-                        // choosing levelMusic3.
+                        // As in Update, previousSongNumber goes back to 0, so the next level
+                        // start picks levelMusic1 again.
                         currentPlayingSong = levelMusic3;
                         songNumber = 1;
-                        previousSongNumber = 3;
+                        previousSongNumber = 0;
                     }
 
                     // Clear the remembered state so the Playing-to-Stopped check in Update cannot
@@ -258,14 +257,14 @@ namespace SyviVan
                     }
                 break;
 
-                // Resume is a one-shot request: after MediaPlayer.Resume it becomes Playing, so
-                // the end-of-song check runs from the next update.
+                // Resume is a one-shot request: it becomes Playing, resuming the player first if
+                // needed, so the end-of-song check runs from the next update.
                 case PlayState.Resume:    //Music is set to resume
                     if (MediaPlayer.State != MediaState.Playing)
                     {
                         MediaPlayer.Resume();
-                        CurrentPlayState = PlayState.Playing;
                     }
+                    CurrentPlayState = PlayState.Playing;
                 break;
             }
 

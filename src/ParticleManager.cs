@@ -254,7 +254,7 @@ namespace SyviVan
                     tempParticle.Direction = new Vector2((float)X, (float)Y);
                     i++;
                 }
-                    if (i > count)
+                    if (i >= count)
                         break;
             }
             

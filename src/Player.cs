@@ -797,12 +797,11 @@ namespace SyviVan
                         attackHit = false;
                     }
 
-                    // Damage lands only while the animation sits on frame 3. Blocks are checked on
-                    // every update during that frame. Characters are only hit once their own
-                    // HitTimer has run out.
+                    // Damage lands once per swing, on the first update of frame 3. Characters are
+                    // only hit once their own HitTimer has run out.
                     if (isPickAxing && !attackHit && pickAxeFrame == 3)
                     {
-                        attackHit = false;
+                        attackHit = true;
 
                         // Only blocks inside the camera's block range are tested. The Max bounds
                         // are exclusive.

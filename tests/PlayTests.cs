@@ -89,9 +89,14 @@ namespace SyviVan.Tests
             Player player = Program.CurrentPlayer;
             Program.Pixels = 0;
 
-            // Mining: the block in front of the player at body height.
-            level.LevelBlocks[52, 48] = new BackgroundObject(game.Content, BackgroundObjectType.Dirt01) { Position = new Vector2(52 * 64, 48 * 64) };
-            for (int i = 0; i < 30; i++)
+            // Mining: the block in front of the player at body height. A swing hits it once, so
+            // the pick's 10 leaves the dirt's 15 at 5 and a second swing breaks it.
+            BackgroundObject dirt = new BackgroundObject(game.Content, BackgroundObjectType.Dirt01) { Position = new Vector2(52 * 64, 48 * 64) };
+            level.LevelBlocks[52, 48] = dirt;
+            for (int i = 0; i < 15; i++)
+                Drive.Frame(game, Keys.X);
+            Assert.Equal(5, dirt.Health);
+            for (int i = 0; i < 15; i++)
                 Drive.Frame(game, Keys.X);
             Assert.Null(level.LevelBlocks[52, 48]);
             Assert.Equal(5, Program.Pixels);
@@ -123,6 +128,24 @@ namespace SyviVan.Tests
             Drive.Frame(game);
             Assert.False(gem.Active);
             Assert.True(Program.Gems > gems);
+        }
+
+        [Fact]
+        public void Play_AFireEnemyRestsOnLandingBeforeItJumpsAgain()
+        {
+            Game1 game = fixture.Game;
+            Drive.PlayFloorLevel(fixture, "FIRE");
+            Character enemy = new Character(CharacterType.FireEnemyA, game.Content) { CurrentStatus = Status.Active };
+            enemy.Position = new Vector2(46 * 64, 50 * 64 - enemy.Height - 1);
+            Program.CurrentLevel.CurrentCharacters.Add(enemy);
+
+            for (int i = 0; i < 10; i++)
+                Drive.Frame(game);
+            Assert.Equal(50 * 64 - enemy.Height - 1, enemy.Position.Y);
+
+            for (int i = 0; i < 10; i++)
+                Drive.Frame(game);
+            Assert.True(enemy.Position.Y < 50 * 64 - enemy.Height - 1);
         }
 
         [Fact]

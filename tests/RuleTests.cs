@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -22,12 +23,18 @@ namespace SyviVan.Tests
             Level level = Program.CurrentLevel;
             level.MakeNew();
             level.MakeRandom(game.Content);
-            string saved = level.CreateSaveString();
+            level.CurrentCharacters.Add(new Character(CharacterType.Slug, game.Content) { CurrentStatus = Status.Active, Position = new Vector2(900.5f, 1100.25f) });
 
+            // A culture with a decimal comma must not split an enemy's fractions into fields.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            string saved = level.CreateSaveString();
             level.LoadLevelString = saved;
             level.Load(game.Content);
+            CultureInfo.CurrentCulture = culture;
 
             Assert.Equal(saved, level.CreateSaveString());
+            Assert.Contains(level.CurrentCharacters, enemy => enemy.Position == new Vector2(900.5f, 1100.25f));
             Assert.Equal(level.CurrentItems.ListOfItems.Count(item => item.IsGem), level.TotalGems);
         }
 

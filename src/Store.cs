@@ -75,13 +75,13 @@ namespace SyviVan
         public void Draw(SpriteBatch spriteBatch)
         {
             spriteBatch.Draw(black, new Rectangle(0, 0, 1280, 720), Color.White);
-            Utilities.DrawCentered(storeFont, "Store", 100, Color.Orange, spriteBatch);
-            Utilities.DrawCentered(storeFont, "Gems: " + Program.Gems.ToString(), 160, Color.White, spriteBatch);
+            GameObject.DrawCentered(storeFont, "Store", 100, Color.Orange, spriteBatch);
+            GameObject.DrawCentered(storeFont, "Gems: " + Program.Gems.ToString(), 160, Color.White, spriteBatch);
 
             DrawItem(spriteBatch, FISH, "Fish", fishIcon, 260);
             DrawItem(spriteBatch, HAMMER, "Hammer", hammerIcon, 420);
 
-            Utilities.DrawCentered(storeFont, "A - Buy   B - Back", 620, Color.White, spriteBatch);
+            GameObject.DrawCentered(storeFont, "A - Buy   B - Back", 620, Color.White, spriteBatch);
         }
 
         private void DrawItem(SpriteBatch spriteBatch, int item, string itemName, Texture2D icon, int yPosition)
@@ -90,8 +90,8 @@ namespace SyviVan
             string price = StoreItemsSold[item] ? "Sold" : storeItemPrices[item].ToString() + " gems";
 
             spriteBatch.Draw(icon, new Rectangle(380, yPosition, 120, 120), Color.White);
-            Utilities.DrawFontWithShadow(storeFont, itemName, new Vector2(540, yPosition + 30), drawColor, spriteBatch, Color.Black);
-            Utilities.DrawFontWithShadow(storeFont, price, new Vector2(740, yPosition + 30), drawColor, spriteBatch, Color.Black);
+            GameObject.DrawFontWithShadow(storeFont, itemName, new Vector2(540, yPosition + 30), drawColor, spriteBatch, Color.Black);
+            GameObject.DrawFontWithShadow(storeFont, price, new Vector2(740, yPosition + 30), drawColor, spriteBatch, Color.Black);
         }
     }
 }

@@ -154,9 +154,8 @@ namespace SyviVan
             if (AwardmentDisplayTimer > 0)
             {
                 int x = 40; // x position for text
-                int y = AWARDMENT_VERTICLE_DRAW_OFFSET; // y position for text and awardment Icon and background
-                // The banner spans the full 1280-pixel screen width, 80 pixels tall, starting at
-                // the same y offset used between list rows.
+                int y = 70; // y position for text and awardment Icon and background
+                // The banner spans the full 1280-pixel screen width, 80 pixels tall.
                 spriteBatch.Draw(awardmentBackground, new Rectangle(0, y, 1280, 80), Color.White);
                 spriteBatch.Draw(awardmentIcon, new Rectangle(Convert.ToInt32(x), y - 10, awardmentIcon.Width, awardmentIcon.Height), Color.White);
                 spriteBatch.DrawString(awardmentDisplayText, "Awardment Complete", new Vector2(140, y - 8), Color.White);

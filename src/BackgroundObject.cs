@@ -129,7 +129,7 @@ namespace SyviVan
             currentFrame = 0;
             // Blocks without animation only ever have one frame, so this timer cycles without any
             // visible effect. Animated types replace it with their own frame time.
-            timePerFrame = CRUMBLE_TIME;
+            timePerFrame = 0.5f;
             currentFrameTimer = timePerFrame;
 
             currentColor = Color.White;
@@ -209,7 +209,7 @@ namespace SyviVan
                     Texture2D bo_Stone = content.Load<Texture2D>("BackgroundObjects\\Stone01");
                     Textures.Add(bo_Stone);
                     Health = 100;
-                    Pixels = INITIAL_HEALTH;
+                    Pixels = 20;
                     Cost = 40;
                     CurrentParticleType = Particle.ParticleType.Gray;
                     createGemMaxRandom = 5;
@@ -266,7 +266,7 @@ namespace SyviVan
                     Textures.Add(bo_BrickRed);
                     Health = 100;
                     Pixels = 60;
-                    Cost = INITIAL_HEALTH;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Red;
                     createGemMaxRandom = 10;
                     BlockName = "Red Brick";
@@ -277,7 +277,7 @@ namespace SyviVan
                     Textures.Add(bo_BrickGray);
                     Health = 100;
                     Pixels = 60;
-                    Cost = INITIAL_HEALTH;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Gray;
                     createGemMaxRandom = 10;
                     BlockName = "Gray Brick";
@@ -326,8 +326,8 @@ namespace SyviVan
                     Textures.Add(bo_Skull2);
                     timePerFrame = 0.1f;
                     Health = 30;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Black;
                     createGemMaxRandom = 3;
                     BlockName = "Skull";
@@ -336,8 +336,8 @@ namespace SyviVan
                     Texture2D bo_HS_Black = content.Load<Texture2D>("BackgroundObjects\\HS_Black");
                     Textures.Add(bo_HS_Black);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Black;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Black";
@@ -346,8 +346,8 @@ namespace SyviVan
                     Texture2D bo_HS_Blue = content.Load<Texture2D>("BackgroundObjects\\HS_Blue");
                     Textures.Add(bo_HS_Blue);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Blue;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Blue";
@@ -356,8 +356,8 @@ namespace SyviVan
                     Texture2D bo_HS_Eye = content.Load<Texture2D>("BackgroundObjects\\HS_Eye");
                     Textures.Add(bo_HS_Eye);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Blue;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Eye";
@@ -366,8 +366,8 @@ namespace SyviVan
                     Texture2D bo_HS_Face = content.Load<Texture2D>("BackgroundObjects\\HS_Face");
                     Textures.Add(bo_HS_Face);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Yellow;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Face";
@@ -376,8 +376,8 @@ namespace SyviVan
                     Texture2D bo_HS_Green = content.Load<Texture2D>("BackgroundObjects\\HS_Green");
                     Textures.Add(bo_HS_Green);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Green;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Green";
@@ -386,8 +386,8 @@ namespace SyviVan
                     Texture2D bo_HS_Orange = content.Load<Texture2D>("BackgroundObjects\\HS_Orange");
                     Textures.Add(bo_HS_Orange);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Yellow;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Orange";
@@ -396,8 +396,8 @@ namespace SyviVan
                     Texture2D bo_HS_Purple = content.Load<Texture2D>("BackgroundObjects\\HS_Purple");
                     Textures.Add(bo_HS_Purple);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Purple;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Purple";
@@ -406,8 +406,8 @@ namespace SyviVan
                     Texture2D bo_HS_Red = content.Load<Texture2D>("BackgroundObjects\\HS_Red");
                     Textures.Add(bo_HS_Red);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Red;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Red";
@@ -416,8 +416,8 @@ namespace SyviVan
                     Texture2D bo_HS_Skull = content.Load<Texture2D>("BackgroundObjects\\HS_Skull");
                     Textures.Add(bo_HS_Skull);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Purple;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Skull";
@@ -426,8 +426,8 @@ namespace SyviVan
                     Texture2D bo_HS_White = content.Load<Texture2D>("BackgroundObjects\\HS_White");
                     Textures.Add(bo_HS_White);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.White;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper White";
@@ -436,8 +436,8 @@ namespace SyviVan
                     Texture2D bo_HS_Yellow = content.Load<Texture2D>("BackgroundObjects\\HS_Yellow");
                     Textures.Add(bo_HS_Yellow);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Black;
                     createGemMaxRandom = 8;
                     BlockName = "Hyper Yellow";
@@ -447,8 +447,8 @@ namespace SyviVan
                     Texture2D bo_VC_BrokenPlatform = content.Load<Texture2D>("BackgroundObjects\\VC_BrokenPlatform");
                     Textures.Add(bo_VC_BrokenPlatform);
                     Health = 5;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Wood;
                     createGemMaxRandom = 8;
                     BlockName = "Volchaos Brocken Platform";
@@ -457,8 +457,8 @@ namespace SyviVan
                     Texture2D bo_VC_BW_Rock = content.Load<Texture2D>("BackgroundObjects\\VC_BW_Rock");
                     Textures.Add(bo_VC_BW_Rock);
                     Health = 30;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Black;
                     createGemMaxRandom = 8;
                     BlockName = "Volchaos BW Rock";
@@ -467,8 +467,8 @@ namespace SyviVan
                     Texture2D bo_VC_FaceBlock = content.Load<Texture2D>("BackgroundObjects\\VC_FaceBlock");
                     Textures.Add(bo_VC_FaceBlock);
                     Health = 30;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Wood;
                     createGemMaxRandom = 8;
                     BlockName = "Volchaos FaceBlock";
@@ -477,8 +477,8 @@ namespace SyviVan
                     Texture2D bo_VC_LockBlock = content.Load<Texture2D>("BackgroundObjects\\VC_LockBlock");
                     Textures.Add(bo_VC_LockBlock);
                     Health = 150;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Gray;
                     createGemMaxRandom = 8;
                     BlockName = "Volchaos Lock Block";
@@ -487,8 +487,8 @@ namespace SyviVan
                     Texture2D bo_VC_Red_Rock = content.Load<Texture2D>("BackgroundObjects\\VC_Red_Rock");
                     Textures.Add(bo_VC_Red_Rock);
                     Health = 30;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Red;
                     createGemMaxRandom = 8;
                     BlockName = "Volchaos Red Rock";
@@ -497,8 +497,8 @@ namespace SyviVan
                     Texture2D bo_VC_Rock = content.Load<Texture2D>("BackgroundObjects\\VC_Rock");
                     Textures.Add(bo_VC_Rock);
                     Health = 30;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Wood;
                     createGemMaxRandom = 8;
                     BlockName = "Volchaos Rock";
@@ -507,8 +507,8 @@ namespace SyviVan
                     Texture2D bo_VC_RockParallax = content.Load<Texture2D>("BackgroundObjects\\VC_RockParallax");
                     Textures.Add(bo_VC_RockParallax);
                     Health = 30;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Black;
                     createGemMaxRandom = 8;
                     BlockName = "Volchaos Rock Parallax";
@@ -517,8 +517,8 @@ namespace SyviVan
                     Texture2D bo_NT_Black = content.Load<Texture2D>("BackgroundObjects\\NT_Black");
                     Textures.Add(bo_NT_Black);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Black;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Black";
@@ -527,8 +527,8 @@ namespace SyviVan
                     Texture2D bo_NT_Blue = content.Load<Texture2D>("BackgroundObjects\\NT_Blue");
                     Textures.Add(bo_NT_Blue);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Blue;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Blue";
@@ -537,8 +537,8 @@ namespace SyviVan
                     Texture2D bo_NT_Bronze = content.Load<Texture2D>("BackgroundObjects\\NT_Bronze");
                     Textures.Add(bo_NT_Bronze);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Yellow;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Bronze";
@@ -547,8 +547,8 @@ namespace SyviVan
                     Texture2D bo_NT_Green = content.Load<Texture2D>("BackgroundObjects\\NT_Green");
                     Textures.Add(bo_NT_Green);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Green;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Green";
@@ -557,8 +557,8 @@ namespace SyviVan
                     Texture2D bo_NT_Orange = content.Load<Texture2D>("BackgroundObjects\\NT_Orange");
                     Textures.Add(bo_NT_Orange);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Yellow;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Orange";
@@ -567,8 +567,8 @@ namespace SyviVan
                     Texture2D bo_NT_Pink = content.Load<Texture2D>("BackgroundObjects\\NT_Pink");
                     Textures.Add(bo_NT_Pink);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Red;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Pink";
@@ -577,8 +577,8 @@ namespace SyviVan
                     Texture2D bo_NT_Purple = content.Load<Texture2D>("BackgroundObjects\\NT_Purple");
                     Textures.Add(bo_NT_Purple);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Purple;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Purple";
@@ -587,8 +587,8 @@ namespace SyviVan
                     Texture2D bo_NT_Red = content.Load<Texture2D>("BackgroundObjects\\NT_Red");
                     Textures.Add(bo_NT_Red);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.Red;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty Red";
@@ -597,8 +597,8 @@ namespace SyviVan
                     Texture2D bo_NT_White = content.Load<Texture2D>("BackgroundObjects\\NT_White");
                     Textures.Add(bo_NT_White);
                     Health = INITIAL_HEALTH;
-                    Pixels = INITIAL_HEALTH;
-                    Cost = INITIAL_HEALTH;
+                    Pixels = 20;
+                    Cost = 20;
                     CurrentParticleType = Particle.ParticleType.White;
                     createGemMaxRandom = 8;
                     BlockName = "Nasty White";

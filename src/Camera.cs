@@ -24,8 +24,8 @@ namespace SyviVan
         public Camera()
         {
             Rotation = 0;
-            // Zoom starts at MEDIUM_PARALLAX_X, so the camera begins at 0.75 scale.
-            Zoom = MEDIUM_PARALLAX_X;
+            // The camera begins at 0.75 scale.
+            Zoom = 0.75f;
             ShakeTimer = 0;
 
             randomNumber = new Random();

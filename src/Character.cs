@@ -183,24 +183,23 @@ namespace SyviVan
 
             SpawnFirebats = false;
             drawColor = Color.White;
-            // The trail copies fade from 0.3 to 0.2 to 0.1 opacity, with the last one reusing
-            // DIEING_FRAME_TIME's value of 0.1. Multiplying a Color scales alpha along with RGB.
+            // The trail copies fade from 0.3 to 0.2 to 0.1 opacity. Multiplying a Color scales
+            // alpha along with RGB.
             previousDrawColor1 = new Color(1f, 1f, 1f) * 0.3f;
             previousDrawColor2 = new Color(1f, 1f, 1f) * 0.2f;
-            previousDrawColor3 = new Color(1f, 1f, 1f) * DIEING_FRAME_TIME;
+            previousDrawColor3 = new Color(1f, 1f, 1f) * 0.1f;
             currentWalkingFrame = 0;
             currentFlyingFrame = 0;
             currentDieingFrame = 0;
             CurrentCharacterType = initialCharacterType;
             CurrentMovementType = MovementType.Standing; // Default
-            // Gravity is 1000 pixels per second squared, and the upward and downward speed limits
-            // are set here. Each constant is reused for its number only.
-            gravity = MAX_FALLING_SPEED;
+            // Gravity is 1000 pixels per second squared, and the speed limits are set here.
+            gravity = 1000f;
             maxYSpeed = 1200f;
-            maxXSpeed = BOSS_JUMP_X_SPEED;
-            movementDeceleration = MAX_FALLING_SPEED;
+            maxXSpeed = 300f;
+            movementDeceleration = 1000f;
             // The default frame time is 0.25 seconds. Ground types override it below.
-            currentWalkingFrameTime = HIT_TIME; // Default to HIT_TIME
+            currentWalkingFrameTime = 0.25f;
             currentWalkingTime = currentWalkingFrameTime;
 
             WalkOffEdge = true;
@@ -260,7 +259,7 @@ namespace SyviVan
                         jumpingEnemy = true;
                         jumpSpeed = 350f;
                         // A fire enemy A waits 0.25 seconds on the ground between jumps.
-                        idleTimer = HIT_TIME;
+                        idleTimer = 0.25f;
 
                         hasTrail = true;
 
@@ -346,7 +345,7 @@ namespace SyviVan
                         Direction = new Vector2(1, 0);
                         Speed = new Vector2(250, 0);
 
-                        currentFlyingFrameTime = DIEING_FRAME_TIME;
+                        currentFlyingFrameTime = 0.1f;
                         Health = 4;
 
                         currentParticleType = Particle.ParticleType.EnemyOrange;
@@ -379,7 +378,7 @@ namespace SyviVan
                         Direction = new Vector2(1, 0);
                         Speed = new Vector2(350, 0);
 
-                        currentFlyingFrameTime = DIEING_FRAME_TIME;
+                        currentFlyingFrameTime = 0.1f;
                         drawColor = Color.Black;
                         Health = 2;
                         currentParticleType = Particle.ParticleType.Black;
@@ -421,10 +420,10 @@ namespace SyviVan
                         Speed = new Vector2(120, 0);
 
                         WalkOffEdge = true;
-                        currentWalkingFrameTime = DIEING_FRAME_TIME;
+                        currentWalkingFrameTime = 0.1f;
                         jumpingEnemy = false;
                         jumpSpeed = 0;
-                        idleTimer = HIT_TIME;
+                        idleTimer = 0.25f;
 
                         hasTrail = false;
 
@@ -466,10 +465,10 @@ namespace SyviVan
                         Speed = new Vector2(80, 0);
 
                         WalkOffEdge = true;
-                        currentWalkingFrameTime = DIEING_FRAME_TIME;
+                        currentWalkingFrameTime = 0.1f;
                         jumpingEnemy = false;
                         jumpSpeed = 0;
-                        idleTimer = HIT_TIME;
+                        idleTimer = 0.25f;
 
                         hasTrail = false;
 
@@ -507,7 +506,7 @@ namespace SyviVan
                         // height.
                         Speed = new Vector2(450, 100);
 
-                        currentFlyingFrameTime = DIEING_FRAME_TIME;
+                        currentFlyingFrameTime = 0.1f;
                         drawColor = Color.Black;
                         Health = 2;
                         currentParticleType = Particle.ParticleType.EnemyOrange;
@@ -534,7 +533,7 @@ namespace SyviVan
                         Direction = new Vector2(1, 1);
                         Speed = new Vector2(250, 100);
 
-                        currentFlyingFrameTime = DIEING_FRAME_TIME;
+                        currentFlyingFrameTime = 0.1f;
                         drawColor = Color.Black;
                         Health = 20;
                         currentParticleType = Particle.ParticleType.EnemyBigBlue;
@@ -560,7 +559,7 @@ namespace SyviVan
                         Direction = new Vector2(1, 1);
                         Speed = new Vector2(250, 100);
 
-                        currentFlyingFrameTime = DIEING_FRAME_TIME;
+                        currentFlyingFrameTime = 0.1f;
                         drawColor = Color.Black;
                         Health = 20;
                         currentParticleType = Particle.ParticleType.EnemyBigBlue;
@@ -955,7 +954,7 @@ namespace SyviVan
                 }
                 else
                 {
-                    currentFlyingFrameTime = DIEING_FRAME_TIME;
+                    currentFlyingFrameTime = 0.1f;
 
                     currentFlyingFrame = currentFlyingFrame + 1;
 

@@ -640,22 +640,21 @@ namespace SyviVan
                     spawnX = Program.RandomNumber.Next((int)Program.CurrentPlayer.Position.X - 2000, (int)Program.CurrentPlayer.Position.X + 2000);
                     spawnY = Program.RandomNumber.Next((int)Program.CurrentPlayer.Position.Y - 1500, (int)Program.CurrentPlayer.Position.Y + 1500);
 
-                    // Out-of-range spawns are pulled back inside the world, reusing MAX_ENEMIES as
-                    // a 100 pixel margin. MinYPosition is the bottom edge and MaxYPosition is the
-                    // top.
+                    // Out-of-range spawns are pulled back inside the world with a 100 pixel
+                    // margin. MinYPosition is the bottom edge and MaxYPosition is the top.
                     if (spawnX > MaxXPosition)
-                        spawnX = MaxXPosition - MAX_ENEMIES;
+                        spawnX = MaxXPosition - 100;
                     else if (spawnX < MinXPosition)
-                        spawnX = MinXPosition + MAX_ENEMIES;
+                        spawnX = MinXPosition + 100;
                     if (spawnY > MinYPosition)
-                        spawnY = MinYPosition - MAX_ENEMIES;
+                        spawnY = MinYPosition - 100;
                     else if (spawnY < MaxYPosition)
-                        spawnY = MaxYPosition + MAX_ENEMIES;
+                        spawnY = MaxYPosition + 100;
                 }
                 
                 // This returns 1 to 99. The bands give type 8 for 19 values, types 1 and 2 for 15
                 // each, types 3, 4, 6 and 9 for 10 each, and types 5 and 7 for 5 each.
-                int randomEnemy = Program.RandomNumber.Next(1, MAX_ENEMIES); 
+                int randomEnemy = Program.RandomNumber.Next(1, 100); 
                 int characterType = 0;
 
                 if(randomEnemy < 20)

@@ -423,9 +423,8 @@ namespace SyviVan
         {
             spriteBatch.Draw(onscreenkeyboard, Vector2.Zero, Color.White);
 
-            // COLUMN_WIDTH is used here as the y coordinate, putting the name at 80 pixels, inside
-            // the error band drawn at 70 to 150.
-            Utilities.DrawFontWithShadow(keyboardLetterFont, inputString, new Vector2(COLUMN_OFFSET, COLUMN_WIDTH), Color.Orange, spriteBatch, Color.Black);
+            // The name is drawn at 80 pixels down, inside the error band drawn at 70 to 150.
+            Utilities.DrawFontWithShadow(keyboardLetterFont, inputString, new Vector2(COLUMN_OFFSET, 80), Color.Orange, spriteBatch, Color.Black);
             Utilities.DrawFontWithShadow(keyboardLetterFont, "A", new Vector2(COLUMN_OFFSET, ROW_ONE), Color.White, spriteBatch, Color.Black);
             Utilities.DrawFontWithShadow(keyboardLetterFont, "B", new Vector2(COLUMN_OFFSET + COLUMN_WIDTH, ROW_ONE), Color.White, spriteBatch, Color.Black);
             Utilities.DrawFontWithShadow(keyboardLetterFont, "C", new Vector2(COLUMN_OFFSET + COLUMN_WIDTH * 2, ROW_ONE), Color.White, spriteBatch, Color.Black);
@@ -469,7 +468,7 @@ namespace SyviVan
             {
                 // A 75% black band across the full 1280 width behind the error text.
                 spriteBatch.Draw(black, new Rectangle(0, 70, 1280, 80), Color.Black * 0.75f);
-                Utilities.DrawCentered(keyboardLetterFont, errorMessage, COLUMN_WIDTH, Color.Red, spriteBatch);
+                Utilities.DrawCentered(keyboardLetterFont, errorMessage, 80, Color.Red, spriteBatch);
             }
         }
         #endregion

@@ -667,8 +667,8 @@ namespace SyviVan
                     spriteBatch.Draw(red,
                                      new Rectangle(Convert.ToInt32(Position.X),
                                                    Convert.ToInt32(Position.Y),
-                                                   64,
-                                                   64),
+                                                   GameObject.BACKGROUND_BLOCK_WIDTH,
+                                                   GameObject.BACKGROUND_BLOCK_WIDTH),
                                      Color.White * HitTimer);
                 }
             }

@@ -82,7 +82,7 @@ namespace SyviVan
         public Matrix GetMediumTransformation(GraphicsDevice graphicsDevice)
         {
             TransformMatrix =
-                Matrix.CreateTranslation(new Vector3(Convert.ToInt32((-Position.X * MEDIUM_PARALLAX_X)), Convert.ToInt32((-Position.Y * 1)), 0)) *
+                Matrix.CreateTranslation(new Vector3(Convert.ToInt32((-Position.X * MEDIUM_PARALLAX_X)), Convert.ToInt32((-Position.Y * MEDIUM_PARALLAX_Y)), 0)) *
                 Matrix.CreateRotationZ(Rotation) *
                 Matrix.CreateScale(new Vector3(Zoom, Zoom, 0)) *
                 Matrix.CreateTranslation(new Vector3(ViewportWidth / 2, ViewportHeight / 2, 0));
@@ -105,25 +105,25 @@ namespace SyviVan
             //Constants are combination of blocks on either side and half screen size
 
             //Left Right Clamp
-            if (Position.X < currentLevel.MinXPosition + 800 + 64)
+            if (Position.X < currentLevel.MinXPosition + 800 + Program.TILE_WIDTH)
             {
-                Position = new Vector2(currentLevel.MinXPosition + 800 + 64, Position.Y);
+                Position = new Vector2(currentLevel.MinXPosition + 800 + Program.TILE_WIDTH, Position.Y);
             }
 
-            if (Position.X > currentLevel.MaxXPosition - 800 - 64)
+            if (Position.X > currentLevel.MaxXPosition - 800 - Program.TILE_WIDTH)
             {
-                Position = new Vector2(currentLevel.MaxXPosition - 800 - 64, Position.Y);
+                Position = new Vector2(currentLevel.MaxXPosition - 800 - Program.TILE_WIDTH, Position.Y);
             }
 
             //Up Down Clamp
-            if (Position.Y < currentLevel.MaxYPosition + 450 + 64)
+            if (Position.Y < currentLevel.MaxYPosition + 450 + Program.TILE_HEIGHT)
             {
-                Position = new Vector2(Position.X, currentLevel.MaxYPosition + 450 + 64);
+                Position = new Vector2(Position.X, currentLevel.MaxYPosition + 450 + Program.TILE_HEIGHT);
             }
 
-            if (Position.Y > currentLevel.MinYPosition - 450 - 64)
+            if (Position.Y > currentLevel.MinYPosition - 450 - Program.TILE_HEIGHT)
             {
-                Position = new Vector2(Position.X, currentLevel.MinYPosition - 450 - 64);
+                Position = new Vector2(Position.X, currentLevel.MinYPosition - 450 - Program.TILE_HEIGHT);
             }
 
 
@@ -137,10 +137,10 @@ namespace SyviVan
             }
 
             //Camera culling. Creates do not draw zone
-            MinXBlock = Convert.ToInt32((Position.X - ViewportWidth / Zoom / 2) / 64) - 1;
-            MaxXBlock = Convert.ToInt32((Position.X + ViewportWidth / Zoom / 2) / 64) + 1;
-            MinYBlock = Convert.ToInt32((Position.Y - ViewportHeight / Zoom / 2) / 64) - 1;
-            MaxYBlock = Convert.ToInt32((Position.Y + ViewportHeight / Zoom / 2) / 64) + 1;
+            MinXBlock = Convert.ToInt32((Position.X - ViewportWidth / Zoom / 2) / Program.TILE_WIDTH) - 1;
+            MaxXBlock = Convert.ToInt32((Position.X + ViewportWidth / Zoom / 2) / Program.TILE_WIDTH) + 1;
+            MinYBlock = Convert.ToInt32((Position.Y - ViewportHeight / Zoom / 2) / Program.TILE_HEIGHT) - 1;
+            MaxYBlock = Convert.ToInt32((Position.Y + ViewportHeight / Zoom / 2) / Program.TILE_HEIGHT) + 1;
 
             //Prevent minimum going offscreen
             if (MinXBlock < 0)

@@ -582,10 +582,10 @@ namespace SyviVan
             // per block. For example, MinXBlock 10 and MaxXBlock 30 give X 640 and width 1280.
             // Draw reuses the rectangle built here, so it reflects the camera as of the last
             // Update.
-            inPlayerRangeRectangle = new Rectangle((int)(Program.CurrentCamera.MinXBlock * 64f),
-                                                    (int)(Program.CurrentCamera.MinYBlock * 64f),
-                                                    (int)((Program.CurrentCamera.MaxXBlock - Program.CurrentCamera.MinXBlock) * 64f),
-                                                    (int)((Program.CurrentCamera.MaxYBlock - Program.CurrentCamera.MinYBlock) * 64f));
+            inPlayerRangeRectangle = new Rectangle((int)(Program.CurrentCamera.MinXBlock * Program.TILE_WIDTH),
+                                                    (int)(Program.CurrentCamera.MinYBlock * Program.TILE_HEIGHT),
+                                                    (int)((Program.CurrentCamera.MaxXBlock - Program.CurrentCamera.MinXBlock) * Program.TILE_WIDTH),
+                                                    (int)((Program.CurrentCamera.MaxYBlock - Program.CurrentCamera.MinYBlock) * Program.TILE_HEIGHT));
 
             // Off-screen enemies are frozen completely. Animation, the hit-flash countdown, idle
             // countdown and movement all pause until the enemy is back in range.
@@ -663,7 +663,7 @@ namespace SyviVan
                 // blocks.
                 while (Program.CurrentLevel.CheckEnemyRectangleCollission(FullRectangle))
                 {
-                    Position.Y -= 64;
+                    Position.Y -= Program.TILE_HEIGHT;
                 }
             }
 
@@ -692,7 +692,7 @@ namespace SyviVan
                     // On hitting a ceiling, upward speed is cancelled. The enemy is then placed
                     // just under the block: block top plus 64 for its height plus a 4-pixel gap.
                     // For example, a block at Y 320 puts the enemy at 388.
-                    Position.Y = Program.CurrentLevel.LevelBlocks[Convert.ToInt32(LastCollissionBlock.X), Convert.ToInt32(LastCollissionBlock.Y)].ObjectRectangle.Y + 64 + 4;
+                    Position.Y = Program.CurrentLevel.LevelBlocks[Convert.ToInt32(LastCollissionBlock.X), Convert.ToInt32(LastCollissionBlock.Y)].ObjectRectangle.Y + Program.TILE_HEIGHT + 4;
                 }
             }
 
@@ -754,7 +754,7 @@ namespace SyviVan
                 else
                     if (Direction.X < 0)
                     {
-                        Position.X = Program.CurrentLevel.LevelBlocks[(int)Program.CurrentLevel.LastCollissionBlock.X, (int)Program.CurrentLevel.LastCollissionBlock.Y].Position.X + 64 + 4;
+                        Position.X = Program.CurrentLevel.LevelBlocks[(int)Program.CurrentLevel.LastCollissionBlock.X, (int)Program.CurrentLevel.LastCollissionBlock.Y].Position.X + Program.TILE_WIDTH + 4;
                         Direction.X = Direction.X * -1;
                     }
             }
@@ -811,7 +811,7 @@ namespace SyviVan
                     else
                         if (Direction.Y < 0)
                         {
-                            Position.Y = Program.CurrentLevel.LevelBlocks[(int)Program.CurrentLevel.LastCollissionBlock.X, (int)Program.CurrentLevel.LastCollissionBlock.Y].Position.Y + 64 + 1;
+                            Position.Y = Program.CurrentLevel.LevelBlocks[(int)Program.CurrentLevel.LastCollissionBlock.X, (int)Program.CurrentLevel.LastCollissionBlock.Y].Position.Y + Program.TILE_HEIGHT + 1;
                             Direction.Y = Direction.Y * -1;
                         }
                 } 
@@ -825,10 +825,10 @@ namespace SyviVan
             bool foundGroundCollission = false;
 
             // Get range to check.
-            int minIndexX = (int)(UnderPlayerRectangle.X / 64f) - 2;
-            int maxIndexX = minIndexX + (int)(UnderPlayerRectangle.Width / 64f) + 4;
-            int minIndexY = (int)(UnderPlayerRectangle.Y / 64f) - 2;
-            int maxIndexY = minIndexY + (int)(UnderPlayerRectangle.Height / 64f) + 4;
+            int minIndexX = (int)(UnderPlayerRectangle.X / Program.TILE_WIDTH) - 2;
+            int maxIndexX = minIndexX + (int)(UnderPlayerRectangle.Width / Program.TILE_WIDTH) + 4;
+            int minIndexY = (int)(UnderPlayerRectangle.Y / Program.TILE_HEIGHT) - 2;
+            int maxIndexY = minIndexY + (int)(UnderPlayerRectangle.Height / Program.TILE_HEIGHT) + 4;
 
             // The range is clamped to the array start and to the camera's last block, so tiles
             // outside the view are never tested. A block below the visible area therefore never
@@ -876,10 +876,10 @@ namespace SyviVan
             bool foundCeilingCollission = false;
 
             // Get range to check.
-            int minIndexX = (int)(aboveEnemyRectange.X / 64f) - 2;
-            int maxIndexX = minIndexX + (int)(aboveEnemyRectange.Width / 64f) + 4;
-            int minIndexY = (int)(aboveEnemyRectange.Y / 64f) - 2;
-            int maxIndexY = minIndexY + (int)(aboveEnemyRectange.Height / 64f) + 4;
+            int minIndexX = (int)(aboveEnemyRectange.X / Program.TILE_WIDTH) - 2;
+            int maxIndexX = minIndexX + (int)(aboveEnemyRectange.Width / Program.TILE_WIDTH) + 4;
+            int minIndexY = (int)(aboveEnemyRectange.Y / Program.TILE_HEIGHT) - 2;
+            int maxIndexY = minIndexY + (int)(aboveEnemyRectange.Height / Program.TILE_HEIGHT) + 4;
 
             if (minIndexX < 0)
             {

@@ -209,9 +209,9 @@ namespace SyviVan
             // These values replace the ones set above. The bounds become 0 to 32768 across, and 0
             // (top) to 8192 (bottom) down.
             MinXPosition = 0;
-            MaxXPosition = 64*512;
+            MaxXPosition = TILE_SIZE * HORIZONTAL_TILES;
             MaxYPosition = 0;
-            MinYPosition = 64*128;
+            MinYPosition = TILE_SIZE * VERTICAL_TILES;
 
             //Defining Parallax
             BackgroundObject newCloud = new BackgroundObject(content, BackgroundObjectType.Cloud1);
@@ -334,10 +334,9 @@ namespace SyviVan
             while (iterations < 3) 
             {
                 int currentHeight = 64 + iterations * 10;
-                // The strip is 384 to 496 columns wide and starts at column 15 to 101; 64 * 8 / 5
-                // is 102, which Next excludes.
+                // The strip is 384 to 496 columns wide and starts at column 15 to 101.
                 int horizonScale = Program.RandomNumber.Next(384, 497);
-                int currentWidthStart = Program.RandomNumber.Next(15, (int)(64 * 8 / 5));
+                int currentWidthStart = Program.RandomNumber.Next(15, 102);
                 
                 for (int i = currentWidthStart; i < currentWidthStart + horizonScale; i++)
                 {
@@ -347,7 +346,7 @@ namespace SyviVan
                         break;
 
                     BackgroundObject newBackgroundObject = new BackgroundObject(content, BackgroundObjectType.Dirt01);
-                    newBackgroundObject.Position = new Vector2(i * 64, currentHeight * 64);
+                    newBackgroundObject.Position = new Vector2(i * TILE_SIZE, currentHeight * TILE_SIZE);
                     LevelBlocks[i, currentHeight] = newBackgroundObject;
 
                     // This fills a raised column of currentPlateauWidth cells above the surface
@@ -429,7 +428,7 @@ namespace SyviVan
                             newPlatform = new BackgroundObject(content, BackgroundObjectType.Dirt01);
                         }
                         
-                        newPlatform.Position = new Vector2(i * 64, j * 64);
+                        newPlatform.Position = new Vector2(i * TILE_SIZE, j * TILE_SIZE);
                         LevelBlocks[i, j] = newPlatform;
                     }
 
@@ -496,7 +495,7 @@ namespace SyviVan
                             newPlatform = new BackgroundObject(content, BackgroundObjectType.Dirt01);
                         }
 
-                        newPlatform.Position = new Vector2(i * 64, j * 64);
+                        newPlatform.Position = new Vector2(i * TILE_SIZE, j * TILE_SIZE);
                         LevelBlocks[i, j] = newPlatform;
                     }
 
@@ -524,8 +523,8 @@ namespace SyviVan
                 newItem.SpawnedItem = false;
                 bool isInLevel = false;
 
-                int arrayX = currentPositionX / 64;
-                int arrayY = currentPositionY / 64;
+                int arrayX = currentPositionX / TILE_SIZE;
+                int arrayY = currentPositionY / TILE_SIZE;
                 // This clears a 5 x 5 tile pocket starting one tile up and left of the gem, so the
                 // gem sits in an open cave.
                 for (int i = arrayX - 1; i < arrayX + 4; i++)
@@ -556,7 +555,7 @@ namespace SyviVan
 
             // The player starts at column 256, the horizontal middle of the grid, at a fixed
             // height of 600 pixels.
-            Program.CurrentPlayer.Position = new Vector2(256 * 64, 600);
+            Program.CurrentPlayer.Position = new Vector2(256 * TILE_SIZE, 600);
         }
 
         /// <summary>
@@ -714,8 +713,8 @@ namespace SyviVan
                 }
 
                 // This is the tile that holds the character's centre.
-                int arrayX = (int)((newCharacter.Position.X + newCharacter.Width / 2) / 64f);
-                int arrayY = (int)((newCharacter.Position.Y + newCharacter.Height / 2) / 64f);
+                int arrayX = (int)((newCharacter.Position.X + newCharacter.Width / 2) / TILE_SIZE);
+                int arrayY = (int)((newCharacter.Position.Y + newCharacter.Height / 2) / TILE_SIZE);
 
                 bool underLava = false;
                 // On a new level a 5 x 5 tile pocket is cut around each non-GiantGhost spawn so it
@@ -742,7 +741,7 @@ namespace SyviVan
                     // blocks. If it passes above Y 0 it is not added.
                     while (CheckAllRectangleCollission(newCharacter.FullRectangle))
                     {
-                        newCharacter.Position.Y -= 64 * 3; //Spawn each time higher
+                        newCharacter.Position.Y -= TILE_SIZE * 3; //Spawn each time higher
                         if (newCharacter.Position.Y < 0)
                         {
                             underLava = true;
@@ -1014,12 +1013,12 @@ namespace SyviVan
         public bool CheckEnemyRectangleCollission(Rectangle collissionRectangle)
         {
             // The window reaches 20 tiles beyond the rectangle on each side. For example, X = 1280
-            // gives tile 20, then min 0 and max 0 + width / 64 + 40. Both ends are then clamped to
+            // gives tile 20, then min 0 and max 0 + width / TILE_SIZE + 40. Both ends are then clamped to
             // the grid start and the camera's upper block.
-            int minX = (int)(collissionRectangle.X / 64) - 20;
-            int maxX = minX + (int)((collissionRectangle.Width / 64)) + 40;
-            int minY = (int)(collissionRectangle.Y / 64) - 20;
-            int maxY = minY + (int)((collissionRectangle.Height / 64)) + 40;
+            int minX = collissionRectangle.X / TILE_SIZE - 20;
+            int maxX = minX + collissionRectangle.Width / TILE_SIZE + 40;
+            int minY = collissionRectangle.Y / TILE_SIZE - 20;
+            int maxY = minY + collissionRectangle.Height / TILE_SIZE + 40;
             if (minX < 0)
                 minX = 0;
             if (minY < 0)

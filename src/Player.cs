@@ -1209,7 +1209,7 @@ namespace SyviVan
                     soundBank.PlayCue("HitBlock");
                     // The collision box top is Position.Y + 60, so this places the head 64 below
                     // the ceiling block's top.
-                    this.Position.Y = currentLevel.LevelBlocks[(int)currentLevel.LastCollissionBlock.X, (int)currentLevel.LastCollissionBlock.Y].ObjectRectangle.Y + 64 - 60;
+                    this.Position.Y = currentLevel.LevelBlocks[(int)currentLevel.LastCollissionBlock.X, (int)currentLevel.LastCollissionBlock.Y].ObjectRectangle.Y + GameObject.BACKGROUND_BLOCK_WIDTH - 60;
                     Speed.Y = 0;
                 }
             }
@@ -1848,11 +1848,11 @@ namespace SyviVan
 
             if (UpHeld())
             {
-                randomYValue = - 64;
+                randomYValue = -GameObject.BACKGROUND_BLOCK_WIDTH;
             }
             else if (DownHeld())
             {
-                randomYValue = 64;
+                randomYValue = GameObject.BACKGROUND_BLOCK_WIDTH;
             }
 
             if (Direction.X == 1)

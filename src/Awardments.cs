@@ -129,20 +129,20 @@ namespace SyviVan
             // draw background
             spriteBatch.Draw(awardmentMenuBackground, Vector2.Zero, Color.White);
 
-            int i = 200;
+            int yPosition = 200;
             int awardmentMenuXOffset = 350;
 
             // Shows five awardments per page: page 1 shows items 0 to 4, page 2 shows 5 to 9, page
             // 3 shows 10 to 14. The count check stops a short last page from reading past the end.
             for (int j = (((page - 1) * 5)); j < (page * 5) && j < Items.Count(); j++)
             {
-                Items[j].Position = new Vector2(awardmentMenuXOffset - 40, i);
+                Items[j].Position = new Vector2(awardmentMenuXOffset - 40, yPosition);
                 Items[j].Draw(spriteBatch, j + 1);
-                i += AWARDMENT_VERTICLE_DRAW_OFFSET;
+                yPosition += AWARDMENT_VERTICLE_DRAW_OFFSET;
             }
 
             string countText = "Completed " + CompleteEventCount().ToString() + " of " + Items.Count.ToString();
-            Utilities.DrawFontWithShadow(awardmentListText, countText, new Vector2(awardmentMenuXOffset, i), Color.Orange, spriteBatch, Color.Black);
+            Utilities.DrawFontWithShadow(awardmentListText, countText, new Vector2(awardmentMenuXOffset, yPosition), Color.Orange, spriteBatch, Color.Black);
         }
 
         /// <summary>

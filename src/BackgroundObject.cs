@@ -732,8 +732,8 @@ namespace SyviVan
             // Random.Next excludes its upper bound, so this picks from 1 to createGemMaxRandom -
             // 1. A value of 10 gives a 1 in 9 chance of a drop, and 3 gives 1 in 2. Types that
             // never set createGemMaxRandom leave it at 0, and Next(1, 0) throws.
-            int random = Program.RandomNumber.Next(1, createGemMaxRandom);
-            if (HasGem && random == 1)
+            int gemRoll = Program.RandomNumber.Next(1, createGemMaxRandom);
+            if (HasGem && gemRoll == 1)
             {
                 Item currentItem;
                 // Next(1, 7) returns 1 to 6, so the default branch is never reached. Cases 2 and 6
@@ -771,8 +771,8 @@ namespace SyviVan
             else
             {
                 // Health
-                int random2 = Program.RandomNumber.Next(1, 50);
-                if (random2 == 1)
+                int heartRoll = Program.RandomNumber.Next(1, 50);
+                if (heartRoll == 1)
                 {
                     Item currentItem;
                     // Heart

@@ -13,9 +13,9 @@ namespace SyviVan
         public BackgroundObjectType LastCollissionObjectType;
         public int LastCollissionIndex;
 
-        public BackgroundObjects(LayerType initialLayerTyper)
+        public BackgroundObjects(LayerType initialLayerType)
         {
-            CurrentLayerType = initialLayerTyper;
+            CurrentLayerType = initialLayerType;
         }
 
         public void Draw(SpriteBatch spriteBatch)

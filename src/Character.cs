@@ -93,11 +93,11 @@ namespace SyviVan
         float danceTimer;
         public bool Spawned;
         Rectangle characterRectangle;
-        Rectangle underPlayerRectange;
-        Rectangle belowBossRectang;
+        Rectangle underPlayerRectangle;
+        Rectangle belowBossRectangle;
         float playerOffset;
         Rectangle screenRectangle;
-        Rectangle aboveEnemyRectange;
+        Rectangle aboveEnemyRectangle;
         bool collissionFound;
 
         Particle.ParticleType currentParticleType;
@@ -683,7 +683,7 @@ namespace SyviVan
                 // A thin strip just above the head is used to test for ceilings while rising.
                 // CheckCeilingCollission rebuilds it from CollissionRectangle after taking its
                 // search range from this one.
-                aboveEnemyRectange = new Rectangle(Convert.ToInt32(FullRectangle.X), Convert.ToInt32(Position.Y - 4), FullRectangle.Width, 4);
+                aboveEnemyRectangle = new Rectangle(Convert.ToInt32(FullRectangle.X), Convert.ToInt32(Position.Y - 4), FullRectangle.Width, 4);
 
                 bool ceilingCollissionFound = CheckCeilingCollission();
                 if (ceilingCollissionFound)
@@ -876,10 +876,10 @@ namespace SyviVan
             bool foundCeilingCollission = false;
 
             // Get range to check.
-            int minIndexX = (int)(aboveEnemyRectange.X / Program.TILE_WIDTH) - 2;
-            int maxIndexX = minIndexX + (int)(aboveEnemyRectange.Width / Program.TILE_WIDTH) + 4;
-            int minIndexY = (int)(aboveEnemyRectange.Y / Program.TILE_HEIGHT) - 2;
-            int maxIndexY = minIndexY + (int)(aboveEnemyRectange.Height / Program.TILE_HEIGHT) + 4;
+            int minIndexX = (int)(aboveEnemyRectangle.X / Program.TILE_WIDTH) - 2;
+            int maxIndexX = minIndexX + (int)(aboveEnemyRectangle.Width / Program.TILE_WIDTH) + 4;
+            int minIndexY = (int)(aboveEnemyRectangle.Y / Program.TILE_HEIGHT) - 2;
+            int maxIndexY = minIndexY + (int)(aboveEnemyRectangle.Height / Program.TILE_HEIGHT) + 4;
 
             if (minIndexX < 0)
             {
@@ -903,13 +903,13 @@ namespace SyviVan
 
             // The strip tested is 3 pixels tall and spans CollissionRectangle's X and width. For
             // fire enemies, this is the inset body rather than the full sprite.
-            aboveEnemyRectange = new Rectangle(Convert.ToInt32(CollissionRectangle.X), Convert.ToInt32(Position.Y - 3), CollissionRectangle.Width, 3);
+            aboveEnemyRectangle = new Rectangle(Convert.ToInt32(CollissionRectangle.X), Convert.ToInt32(Position.Y - 3), CollissionRectangle.Width, 3);
 
             for (int i = minIndexX; i < maxIndexX; i++)
             {
                 for (int j = minIndexY; j < maxIndexY; j++)
                 {
-                    if (Program.CurrentLevel.LevelBlocks[i, j] != null && aboveEnemyRectange.Intersects(Program.CurrentLevel.LevelBlocks[i, j].ObjectRectangle))
+                    if (Program.CurrentLevel.LevelBlocks[i, j] != null && aboveEnemyRectangle.Intersects(Program.CurrentLevel.LevelBlocks[i, j].ObjectRectangle))
                     {
                         LastCollissionBlock = new Vector2(i, j);
                         foundCeilingCollission = true;

@@ -103,10 +103,10 @@ namespace SyviVan{
             Vector2 textMeasurement = spriteFont.MeasureString(myText);
             // Integer halves are used. With a 1280 screen and a 201-pixel text width, the text
             // starts at 640 - 100 = 540.
-            int xPostion = SCREEN_WIDTH / 2 - (int)textMeasurement.X / 2;
+            int xPosition = SCREEN_WIDTH / 2 - (int)textMeasurement.X / 2;
 
-            spriteBatch.DrawString(spriteFont, myText, new Vector2(xPostion + 2, yPosition + 2), Color.Black);
-            spriteBatch.DrawString(spriteFont, myText, new Vector2(xPostion, yPosition), drawColor);
+            spriteBatch.DrawString(spriteFont, myText, new Vector2(xPosition + 2, yPosition + 2), Color.Black);
+            spriteBatch.DrawString(spriteFont, myText, new Vector2(xPosition, yPosition), drawColor);
         }
 
         /// <summary>

@@ -323,11 +323,11 @@ namespace SyviVan
         /// <param name="content">The content.</param>
         public void MakeRandom(ContentManager content)
         {
-            int prevMinY = 3;
+            int maxPlateauHeight = 3;
             int sameCount = 0;
             bool increase = true;
-            int currentPlateauWidth = 0;
-            int prevHeightDiff = 0;
+            int currentPlateauHeight = 0;
+            int columnsUntilNewHeight = 0;
             int iterations = 0;
             // Three passes lay down terrain. The surface row is 64, 74 and 84 in turn, and each
             // pass overwrites cells that earlier passes filled.
@@ -335,10 +335,10 @@ namespace SyviVan
             {
                 int currentHeight = 64 + iterations * 10;
                 // The strip is 384 to 496 columns wide and starts at column 15 to 101.
-                int horizonScale = Program.RandomNumber.Next(384, 497);
+                int stripWidth = Program.RandomNumber.Next(384, 497);
                 int currentWidthStart = Program.RandomNumber.Next(15, 102);
                 
-                for (int i = currentWidthStart; i < currentWidthStart + horizonScale; i++)
+                for (int i = currentWidthStart; i < currentWidthStart + stripWidth; i++)
                 {
                     // Generation stops five columns before the right edge of the grid, so those
                     // columns stay empty whatever width was rolled.
@@ -349,18 +349,18 @@ namespace SyviVan
                     newBackgroundObject.Position = new Vector2(i * TILE_SIZE, currentHeight * TILE_SIZE);
                     LevelBlocks[i, currentHeight] = newBackgroundObject;
 
-                    // This fills a raised column of currentPlateauWidth cells above the surface
+                    // This fills a raised column of currentPlateauHeight cells above the surface
                     // row. Its top cell gets the surface type and the cells below it get dirt. A
                     // width of 0 adds nothing.
-                    for (int j = currentHeight - currentPlateauWidth; j < currentHeight; j++)
+                    for (int j = currentHeight - currentPlateauHeight; j < currentHeight; j++)
                     {
                         BackgroundObject newPlatform = null;
-                        if (j == (currentHeight - currentPlateauWidth))
+                        if (j == (currentHeight - currentPlateauHeight))
                         {
-                            // The biome is chosen from i against horizonScale, not against the
+                            // The biome is chosen from i against stripWidth, not against the
                             // strip start. Sand covers the first 20 percent of that range and snow
                             // lies beyond 80 percent.
-                            if (i < (horizonScale * 0.2f))
+                            if (i < (stripWidth * 0.2f))
                             {
                                 newPlatform = new BackgroundObject(content, BackgroundObjectType.Sand01);
                                 // Next(1, 10) returns 1 to 9, so a sand top gets a widget 2 times
@@ -379,7 +379,7 @@ namespace SyviVan
                                         break;
                                 }
                             }
-                            else if (i > (horizonScale * 0.8f))
+                            else if (i > (stripWidth * 0.8f))
                             {
                                 newPlatform = new BackgroundObject(content, BackgroundObjectType.Snow01);
                             }
@@ -432,22 +432,22 @@ namespace SyviVan
                         LevelBlocks[i, j] = newPlatform;
                     }
 
-                    // prevHeightDiff counts the columns left before the plateau height is rolled
-                    // again, 3 to 9 columns each time. After more than five re-rolls, the upper
-                    // bound prevMinY grows while increase is set and shrinks otherwise.
-                    if (prevHeightDiff <= 0)
+                    // columnsUntilNewHeight counts the columns left before the plateau height is
+                    // rolled again, 3 to 9 columns each time. After more than five re-rolls,
+                    // maxPlateauHeight grows while increase is set and shrinks otherwise.
+                    if (columnsUntilNewHeight <= 0)
                     {
-                        // The upper bound is exclusive, so heights range from 0 to prevMinY - 1.
-                        // When prevMinY is 0 the result is always 0.
-                        currentPlateauWidth = Program.RandomNumber.Next(0, prevMinY);
-                        prevHeightDiff = Program.RandomNumber.Next(3, 10);
+                        // The upper bound is exclusive, so heights range from 0 to
+                        // maxPlateauHeight - 1. When maxPlateauHeight is 0 the result is always 0.
+                        currentPlateauHeight = Program.RandomNumber.Next(0, maxPlateauHeight);
+                        columnsUntilNewHeight = Program.RandomNumber.Next(3, 10);
                         sameCount++;
                         if (increase)
                         {
                             if (sameCount > 5)
                             {
                                 sameCount = 0;
-                                prevMinY += Program.RandomNumber.Next(1, 12);
+                                maxPlateauHeight += Program.RandomNumber.Next(1, 12);
                             }
                         }
                         else
@@ -455,17 +455,17 @@ namespace SyviVan
                             if (sameCount > 5)
                             {
                                 sameCount = 0;
-                                prevMinY -= Program.RandomNumber.Next(1, 12);
-                                // This keeps prevMinY from going negative, since it is used as the
-                                // exclusive upper bound for the next height roll.
-                                if (prevMinY < 0)
-                                    prevMinY = 0;
+                                maxPlateauHeight -= Program.RandomNumber.Next(1, 12);
+                                // This keeps maxPlateauHeight from going negative, since it is used
+                                // as the exclusive upper bound for the next height roll.
+                                if (maxPlateauHeight < 0)
+                                    maxPlateauHeight = 0;
                             }
                         }
                     }
                     else
                     {
-                        prevHeightDiff--;
+                        columnsUntilNewHeight--;
                     }
 
                     // The underground reaches 20 to 39 rows below the surface. Cells deeper than
@@ -501,7 +501,7 @@ namespace SyviVan
 
                     // Once past the middle of the strip, later re-rolls lower the plateau cap, so
                     // the land climbs up to the middle and then falls away.
-                    if (i > horizonScale / 2 + currentWidthStart)
+                    if (i > stripWidth / 2 + currentWidthStart)
                     {
                         increase = false;
                     }
@@ -716,7 +716,7 @@ namespace SyviVan
                 int arrayX = (int)((newCharacter.Position.X + newCharacter.Width / 2) / TILE_SIZE);
                 int arrayY = (int)((newCharacter.Position.Y + newCharacter.Height / 2) / TILE_SIZE);
 
-                bool underLava = false;
+                bool aboveLevel = false;
                 // On a new level a 5 x 5 tile pocket is cut around each non-GiantGhost spawn so it
                 // starts in open space.
                 if (isNewLevel && newCharacter.CurrentCharacterType != CharacterType.GiantGhost)
@@ -744,12 +744,12 @@ namespace SyviVan
                         newCharacter.Position.Y -= TILE_SIZE * 3; //Spawn each time higher
                         if (newCharacter.Position.Y < 0)
                         {
-                            underLava = true;
+                            aboveLevel = true;
                             break;
                         }
                     }
                 }
-                if (!underLava)
+                if (!aboveLevel)
                 {
                     Program.CurrentLevel.AddEnemy(newCharacter);
                 }
@@ -760,8 +760,8 @@ namespace SyviVan
 
                 if (rect.Intersects(newCharacter.CollissionRectangle))
                 {
-                    Vector2 playerMiddle = new Vector2(newCharacter.Position.X + newCharacter.Width / 2, newCharacter.Position.Y + newCharacter.Height / 2);
-                    Program.CurrentParticleManager.StartParticles(playerMiddle, 60, Particle.ParticleType.Red);
+                    Vector2 characterMiddle = new Vector2(newCharacter.Position.X + newCharacter.Width / 2, newCharacter.Position.Y + newCharacter.Height / 2);
+                    Program.CurrentParticleManager.StartParticles(characterMiddle, 60, Particle.ParticleType.Red);
                 }
             }
         }
@@ -1212,8 +1212,8 @@ namespace SyviVan
                             loadType++;
                             continue;
                         }
-                        char[] splitWhiteSpace = { ',' };
-                        string[] splitLine = line.Split(splitWhiteSpace);
+                        char[] splitComma = { ',' };
+                        string[] splitLine = line.Split(splitComma);
                         switch (loadType)
                         {
                             case LoadType.Background:

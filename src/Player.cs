@@ -1844,15 +1844,15 @@ namespace SyviVan
         /// </summary>
         private Vector2 GetAddBlockPosition()
         {
-            int randomYValue = 0;
+            int yOffset = 0;
 
             if (UpHeld())
             {
-                randomYValue = -GameObject.BACKGROUND_BLOCK_WIDTH;
+                yOffset = -GameObject.BACKGROUND_BLOCK_WIDTH;
             }
             else if (DownHeld())
             {
-                randomYValue = GameObject.BACKGROUND_BLOCK_WIDTH;
+                yOffset = GameObject.BACKGROUND_BLOCK_WIDTH;
             }
 
             if (Direction.X == 1)
@@ -1860,12 +1860,12 @@ namespace SyviVan
                 // Convert.ToInt32 rounds to the nearest whole number, with halves going to even,
                 // rather than truncating. That is why the cell snaps to the closest index.
                 AddX = Convert.ToInt32(((Position.X + width - (70) + (GameObject.BACKGROUND_BLOCK_WIDTH * 0.75f)) / GameObject.BACKGROUND_BLOCK_WIDTH));
-                AddY = Convert.ToInt32(((Position.Y + 100 + randomYValue) / GameObject.BACKGROUND_BLOCK_WIDTH));
+                AddY = Convert.ToInt32(((Position.Y + 100 + yOffset) / GameObject.BACKGROUND_BLOCK_WIDTH));
             }
             else
             {
                 AddX = Convert.ToInt32(((Position.X) - (GameObject.BACKGROUND_BLOCK_WIDTH * 0.75f)) / GameObject.BACKGROUND_BLOCK_WIDTH);
-                AddY = Convert.ToInt32(((Position.Y + 100 + randomYValue) / GameObject.BACKGROUND_BLOCK_WIDTH));
+                AddY = Convert.ToInt32(((Position.Y + 100 + yOffset) / GameObject.BACKGROUND_BLOCK_WIDTH));
                 
             }
             if (AddX >= 0)

@@ -763,8 +763,7 @@ namespace SyviVan
                         break;
                 }
                 // The item is centred on the block's centre, using the item's own size.
-                Vector2 newPosition = new Vector2(ParticlePosition.X - currentItem.Width / 2, ParticlePosition.Y - currentItem.Height / 2);
-                currentItem.Position = newPosition;
+                currentItem.Position = new Vector2(ParticlePosition.X - currentItem.Width / 2, ParticlePosition.Y - currentItem.Height / 2);
                 currentItem.SpawnedItem = true;
                 Program.CurrentLevel.AddItem(currentItem);
             }
@@ -777,8 +776,7 @@ namespace SyviVan
                     Item currentItem;
                     // Heart
                     currentItem = new Item(ItemTypeEnum.HeartSmall);
-                    Vector2 newPosition = new Vector2(ParticlePosition.X - currentItem.Width / 2, ParticlePosition.Y - currentItem.Height / 2);
-                    currentItem.Position = newPosition;
+                    currentItem.Position = new Vector2(ParticlePosition.X - currentItem.Width / 2, ParticlePosition.Y - currentItem.Height / 2);
                     currentItem.SpawnedItem = true;
                     Program.CurrentLevel.AddItem(currentItem);
                 }

@@ -48,7 +48,7 @@ namespace SyviVan
         List<Texture2D> flyingLeftTextures;
         List<Texture2D> dieingTextures;
 
-        Microsoft.Xna.Framework.Color drawColor;
+        Color drawColor;
         public int CharacterID;
         int currentWalkingFrame;
         int currentFlyingFrame;
@@ -1080,8 +1080,7 @@ namespace SyviVan
                 {
                     // Centres the item on the enemy's centre. Integer division halves the width
                     // and height, so odd sizes round down.
-                    Vector2 randomItemPosition = new Vector2(centreVector.X - newItem.Width / 2, centreVector.Y - newItem.Height / 2);
-                    newItem.Position = randomItemPosition;
+                    newItem.Position = new Vector2(centreVector.X - newItem.Width / 2, centreVector.Y - newItem.Height / 2);
                     newItem.SpawnedItem = true;
                     Program.CurrentLevel.AddItem(newItem);
                 }
@@ -1155,11 +1154,11 @@ namespace SyviVan
                     // Check if hit
                     if (HitTimer > 0)
                     {
-                        drawColor = Microsoft.Xna.Framework.Color.Red;
+                        drawColor = Color.Red;
                     }
                     else
                     {
-                        drawColor = Microsoft.Xna.Framework.Color.White;
+                        drawColor = Color.White;
                     }
 
                     switch (CurrentMovementType)

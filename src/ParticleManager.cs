@@ -239,15 +239,11 @@ namespace SyviVan
                     double Z = newRandom.NextDouble();
                     int negativeSignX = newRandom.Next(2);
                     int negativeSignY = newRandom.Next(2);
-                    if(negativeSignX == 0){
-                        X = (float)X;
-                    }else{
-                        X = (float)X*-1;
+                    if(negativeSignX != 0){
+                        X = X*-1;
                     }
-                    if(negativeSignY == 0){
-                        Y = (float)Y;
-                    }else{
-                        Y = (float)Y*-1;
+                    if(negativeSignY != 0){
+                        Y = Y*-1;
                     }
                     // Direction is not normalised. Diagonal throws can reach about 1.41 times the
                     // axis speed.

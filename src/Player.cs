@@ -1409,7 +1409,7 @@ namespace SyviVan
             {
                 // The box is inset 70 px on each side, 60 px from the top and 4 px from the bottom
                 // of the sprite. All snapping offsets in this class depend on these numbers.
-                return new Rectangle(Convert.ToInt32(Position.X + (70)), Convert.ToInt32(Position.Y + (4 + 56)), width - 140, Height - 4 - 60);
+                return new Rectangle(Convert.ToInt32(Position.X + 70), Convert.ToInt32(Position.Y + 60), width - 140, Height - 4 - 60);
             }
         }
 
@@ -1449,11 +1449,11 @@ namespace SyviVan
 
                 if (Direction.X == 1)
                 {
-                    return new Rectangle((int)Position.X + width - (70), (int)Position.Y + yAdd, GameObject.BACKGROUND_BLOCK_WIDTH, GameObject.BACKGROUND_BLOCK_WIDTH);
+                    return new Rectangle((int)Position.X + width - 70, (int)Position.Y + yAdd, GameObject.BACKGROUND_BLOCK_WIDTH, GameObject.BACKGROUND_BLOCK_WIDTH);
                 }
                 else
                 {
-                    return new Rectangle((int)Position.X - GameObject.BACKGROUND_BLOCK_WIDTH + (70), (int)Position.Y + yAdd, GameObject.BACKGROUND_BLOCK_WIDTH, GameObject.BACKGROUND_BLOCK_WIDTH);
+                    return new Rectangle((int)Position.X - GameObject.BACKGROUND_BLOCK_WIDTH + 70, (int)Position.Y + yAdd, GameObject.BACKGROUND_BLOCK_WIDTH, GameObject.BACKGROUND_BLOCK_WIDTH);
                 }
                
             }
@@ -1859,7 +1859,7 @@ namespace SyviVan
             {
                 // Convert.ToInt32 rounds to the nearest whole number, with halves going to even,
                 // rather than truncating. That is why the cell snaps to the closest index.
-                AddX = Convert.ToInt32(((Position.X + width - (70) + (GameObject.BACKGROUND_BLOCK_WIDTH * 0.75f)) / GameObject.BACKGROUND_BLOCK_WIDTH));
+                AddX = Convert.ToInt32(((Position.X + width - 70 + (GameObject.BACKGROUND_BLOCK_WIDTH * 0.75f)) / GameObject.BACKGROUND_BLOCK_WIDTH));
                 AddY = Convert.ToInt32(((Position.Y + 100 + yOffset) / GameObject.BACKGROUND_BLOCK_WIDTH));
             }
             else
